@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.UI;
+using GFramework;
+
+public class TestProfileScene : MonoBehaviour 
+{
+	public InputField mLocalMoney;
+	public InputField mCloudMoney;
+
+    bool mStateConflict;
+
+	// Use this for initialization
+	void Start () 
+	{
+		mLocalMoney.text = Singleton<ProfileMgr>.instance.GetMoney().ToString();
+		mLocalMoney.onValueChanged.AddListener(OnLocalChanged);
+	}
+
+	void Update()
+    {
+        if(!mStateConflict)
+        {
+    		if(SingletonMono<OnlineMgr>.instance.GetCurrentState() == OnlineMgr.OnlineState.RESOLVE_CONFLICT)
+    		{
+    			var profileData = Singleton<ProfileMgr>.instance.LoadProfile("onlinesave", false);
+    			mCloudMoney.text = profileData.mMoney.ToString();            
+
+                mStateConflict = true;
+    		}
+        }
+	}
+
+	void OnLocalChanged(string value)
+	{
+		Singleton<ProfileMgr>.instance.SetMoney(uint.Parse(value));
+		Singleton<ProfileMgr>.instance.SaveProfile();
+	}
+}
