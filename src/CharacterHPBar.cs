@@ -41,8 +41,8 @@ public class CharacterHPBar : MonoBehaviour {
 		gameObject.SetActive( true );
         mTargetPercent = targetHp;
 		mfTimer = mfShowTime;
-		// mbOnFade is cleared here and nothing shown sets it again, so the alpha fade and auto
-		// hide do not run.
+		// mbOnFade is cleared here; Update sets it again once the show time has run down to the
+		// fade time.
 		mbOnFade = false;
 		foreach( Image img in mImages )
 		{
@@ -55,6 +55,8 @@ public class CharacterHPBar : MonoBehaviour {
 	void Update()
 	{
 		mfTimer -= Time.deltaTime;
+		if (mfTimer <= mfFadeTime)
+			mbOnFade = true;
         if (mTargetPercent != mCurrentPercent)
         {
             var dis = mTargetPercent - mCurrentPercent;

@@ -17,7 +17,7 @@ using QuariRix.Config.Skill;
 		public override void Init ()
 		{
 			base.Init();
-			mCurrentSkill = SkillManager.instance.CreateSkill (eSkillId.EST_BodySlam, this);
+			mCurrentSkill = SkillManager.instance.CreateSkill (Skill.eSkillId.EST_BodySlam, this);
 			IDLE_TIME = 1.5f;
 			PREPARE_TIME = 2f;
 			mAttackRate = 30;

@@ -13,7 +13,7 @@ using UnityEngine;
 		{
 			base.Init();
 			mCanUseBall = true;
-			mCurrentSkill = SkillManager.instance.CreateSkill(eSkillId.EST_NormalKick, this);
+			mCurrentSkill = SkillManager.instance.CreateSkill(Skill.eSkillId.EST_NormalKick, this);
 			((NormalKick)mCurrentSkill).DefaultForce = KickForce;
 			mAttackRate = 40;
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Purchasing;
 
 /// <summary>
 /// MonoBehaviour with empty Start and Update.

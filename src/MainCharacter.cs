@@ -63,9 +63,9 @@ using UnityEngine.UI;
 			mDirectionArrowObj.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Images/arrow");
 			mDirectionArrowObj.SetActive(false);
 
-			mSkills.Add( SkillManager.instance.CreateSkillWithButton (eSkillId.EST_BodySlam, this, gameScene.ButtonSkill1.GetComponent<RectTransform> ()) );
-			mSkills.Add( SkillManager.instance.CreateSkillWithButton (eSkillId.EST_NormalKick, this, gameScene.ButtonSkill2.GetComponent<RectTransform> ()) );
-			mSkills.Add( SkillManager.instance.CreateSkillWithButton( eSkillId.EST_SuperBall, this, gameScene.ButtonSkill3.GetComponent<RectTransform> ()) );
+			mSkills.Add( SkillManager.instance.CreateSkillWithButton (Skill.eSkillId.EST_BodySlam, this, gameScene.ButtonSkill1.GetComponent<RectTransform> ()) );
+			mSkills.Add( SkillManager.instance.CreateSkillWithButton (Skill.eSkillId.EST_NormalKick, this, gameScene.ButtonSkill2.GetComponent<RectTransform> ()) );
+			mSkills.Add( SkillManager.instance.CreateSkillWithButton( Skill.eSkillId.EST_SuperBall, this, gameScene.ButtonSkill3.GetComponent<RectTransform> ()) );
 
             // The main character uses the HUD slider, so its own floating bar is destroyed.
             GameObject.Destroy(mHPBar.gameObject);

@@ -74,7 +74,7 @@ public class UserProfile : Singleton<UserProfile>
     public void Load()
     {
         byte[] bytes = null;
-        if (ProfileMgr.instance.LoadFromFile(mLocalFileSaveName, ref bytes, true))
+        if (ProfileMgr.instance.LoadFromFile(mLocalFileSaveName, out bytes, true))
         {
             string json = System.Text.Encoding.UTF8.GetString(bytes, 0, bytes.Length);
             JSONNode n = JSON.Parse(json);

@@ -34,8 +34,10 @@ namespace RalraLia.Ads
             foreach (LISTADS ads in mListAds) {
 				switch (ads) {
 				case LISTADS.UNITYADS:
+					mListAvailableAds.Add(new UnityAds());
 					break;
 				case LISTADS.COLONYADS:
+					mListAvailableAds.Add(new ColonyAds());
 					break;
 				}
 			}

@@ -13,6 +13,7 @@ namespace RalraLia.Ads.RalraLia
         public override void InitializeAds()
         {
             AdColony.Configure("version:1.0,store:google", appID, new string[] { zoneID });
+            AdColony.OnVideoFinished = OnVideoFinished;
         }
 
         /// <summary>

@@ -1,0 +1,31 @@
+namespace QuariRix
+{
+	/// <summary>
+	/// UNKNOWN is an item's "not chosen"; COIN and DIAMOND must stay 7 and 8 (EnemiesManager.CreateItem
+	/// subtracts 7 to index its item prefabs).
+	/// </summary>
+	public enum eObjectType
+	{
+		UNKNOWN = 0,
+		BASE,
+		PLAYER,
+		ENEMY_BASE,
+		BALL,
+		COIN = 7,
+		DIAMOND = 8,
+	}
+
+	public enum eAttackType
+	{
+		NORMAL = 0,
+	}
+}
+
+namespace QuariRix.Skill
+{
+	public enum eEffectId
+	{
+		BASE_DAMAGE = 0,
+		STUN,
+	}
+}

@@ -1,0 +1,40 @@
+// Stand-in for the AdColony ad SDK: videos available in configured zones; a shown video finishes on the next frame.
+using System;
+using UnityEngine.Advertisements;
+
+public static class AdColony
+{
+	public delegate void VideoFinishedDelegate(bool ad_shown);
+
+	/// <summary>Called (with true) when a shown video finishes; game code registers it.</summary>
+	public static VideoFinishedDelegate OnVideoFinished;
+
+	/// <summary>Test switch: false makes IsVideoAvailable answer false.</summary>
+	public static bool HasVideos = true;
+
+	static string[] sZones;
+
+	public static bool IsConfigured { get { return sZones != null; } }
+
+	public static void Configure(string appVersion, string appId, params string[] zoneIds)
+	{
+		sZones = zoneIds ?? new string[0];
+	}
+
+	public static bool IsVideoAvailable(string zoneId)
+	{
+		return HasVideos && sZones != null && Array.IndexOf(sZones, zoneId) >= 0;
+	}
+
+	public static bool ShowVideoAd(string zoneId)
+	{
+		if (!IsVideoAvailable(zoneId))
+			return false;
+		AdVideoPlayer.Play("AdColony video " + zoneId, delegate
+		{
+			if (OnVideoFinished != null)
+				OnVideoFinished(true);
+		});
+		return true;
+	}
+}
