@@ -20,6 +20,8 @@ public class GameHost
 	{
 		Host.Reset();
 		Host.SetScreen(800, 480);
+		CnControls.CnInputManager.SetAxis("Horizontal", 0);
+		CnControls.CnInputManager.SetAxis("Vertical", 0);
 
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
@@ -177,13 +179,14 @@ public class GameHost
 		foreach (GameObject obj in objects)
 		{
 			Button button = obj.GetComponent<Button>();
-			if (button != null && button.enabled)
+			bool pointer = obj.GetComponent<IPointerDownHandler>() != null;
+			if ((button != null && button.enabled) || pointer)
 			{
 				string name = NameOf(obj);
 				int count;
 				buttonCount.TryGetValue(name, out count);
 				buttonCount[name] = ++count;
-				sb.AppendLine("button " + (count > 1 ? name + "#" + count : name) + (button.interactable ? "" : " (off)"));
+				sb.AppendLine("button " + (count > 1 ? name + "#" + count : name) + (pointer || button.interactable ? "" : " (off)"));
 			}
 		}
 		foreach (GameObject obj in objects)

@@ -45,11 +45,17 @@ namespace UnityEngine
                     Vector2 n;
                     float depth;
                     Contact(a, b, out n, out depth);
-                    if (depth < -Skin)
-                        continue;
-                    Resolve(a, ra, b, rb, n, depth);
-                    now.Add(new Collider2D[] { a, b });
+                    if (depth >= -Skin)
+                        now.Add(new Collider2D[] { a, b });
                 }
+            }
+            // Contacts are found before any is resolved, so every part of a body touching another hears of it.
+            foreach (Collider2D[] p in now)
+            {
+                Vector2 n;
+                float depth;
+                Contact(p[0], p[1], out n, out depth);
+                Resolve(p[0], p[0].attachedRigidbody, p[1], p[1].attachedRigidbody, n, depth);
             }
 
             List<Collider2D[]> before = sContacts;

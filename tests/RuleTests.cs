@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using GFramework;
+using QuariRix.Config;
+using RalraLia;
+using Xunit;
+
+public class RuleTests : GameTest
+{
+	[Fact]
+	public void ProfileAndSettingsAreReadBackByNewInstances()
+	{
+		Boot(gold: 100);
+		Profile.AddGold(20);
+		Profile.AddDiamond(7);
+		Profile.mOwnerCharacterUpdateInfo[0].UpdatedAgi = 3;
+		Profile.AddLeaguePoint(60);
+		GameSetting.instance.mMusic = 2;
+		GameSetting.instance.mSound = 1;
+		GameSetting.instance.Save();
+		UserProfile profile = new UserProfile();
+		profile.Load();
+		Assert.Equal(new int[] { 120, 7, 60, 3 }, new int[] { profile.mGold, profile.mDiamond, profile.mLeaguePoint, profile.mOwnerCharacterUpdateInfo[0].UpdatedAgi });
+		GameSetting setting = new GameSetting();
+		Assert.Equal(new int[] { 2, 1 }, new int[] { setting.mMusic, setting.mSound });
+	}
+
+	[Fact]
+	public void LeagueIsPlacedByThresholdsAndChangePopupShowsOnlyOnChange()
+	{
+		Boot(points: 149);
+		LeagueManager leagues = LeagueManager.instance;
+		Assert.Equal(LeagueManager.eLeagueType.ELT_LEAGUE_2, leagues.CurrentLeague);
+		leagues.CheckLeaguePoint();
+		Assert.Null(PopUpManager.instance.GetCurrentPopup());
+		Profile.mLeaguePoint = 500;
+		leagues.CheckLeaguePoint();
+		Assert.Equal(LeagueManager.eLeagueType.ELT_MASTER_LEAGUE, leagues.CurrentLeague);
+		Assert.IsType<PopupChangeLeague>(PopUpManager.instance.GetCurrentPopup());
+	}
+
+	class Recorder : BaseState
+	{
+		readonly string mName;
+		readonly List<string> mLog;
+
+		public Recorder(string name, List<string> log)
+		{
+			mName = name;
+			mLog = log;
+		}
+
+		public override bool Init()
+		{
+			mLog.Add(mName + " init" + (GameStateManager.instance.CurrentState == this ? " current" : ""));
+			return base.Init();
+		}
+
+		public override void Destroy()
+		{
+			mLog.Add(mName + " destroy" + (GameStateManager.instance.CurrentState == this ? " current" : ""));
+			base.Destroy();
+		}
+	}
+
+	[Fact]
+	public void StateHandOverDestroysOldWhileCurrentThenInitsNewAsCurrent()
+	{
+		Boot();
+		List<string> log = new List<string>();
+		GameStateManager.instance.SetNextState(new Recorder("A", log));
+		mHost.Frame();
+		GameStateManager.instance.SetNextState(new Recorder("B", log));
+		mHost.Frame();
+		Assert.Equal(new string[] { "A init current", "A destroy current", "B init current" }, log);
+	}
+
+	[Fact]
+	public void LeavingStatePopsItsPopupsAndDropsItsMenu()
+	{
+		Boot();
+		PopUpManager.instance.PushPopup("PopupSetting");
+		PopUpManager.instance.PushPopup("PopupStadiums");
+		GameStateManager.instance.SetNextState(new BaseState());
+		mHost.Frame();
+		Assert.Null(PopUpManager.instance.GetCurrentPopup());
+		Assert.Null(Find<PopupBase>("PopupSetting"));
+		Assert.Null(Find<BaseMenu>("MainMenu"));
+	}
+
+	[Fact]
+	public void ConfigGivesFiveAscendingLeaguesWhoseWavesExist()
+	{
+		ConfigManager config = ConfigManager.instance;
+		List<LeagueInfo> leagues = config.configLeague.GetConfigLeagueInfos();
+		Assert.Equal(5, leagues.Count);
+		for (int i = 0; i < leagues.Count; i++)
+		{
+			Assert.Equal(i, leagues[i].ID);
+			Assert.True(i == 0 || leagues[i].Point2Reach > leagues[i - 1].Point2Reach);
+			Assert.NotEmpty(leagues[i].mMatchWaves);
+			foreach (int[] match in leagues[i].mMatchWaves)
+			{
+				Assert.NotEmpty(match);
+				foreach (int id in match)
+				{
+					Assert.NotEmpty(config.configWave.GetWave(id).wave);
+					Assert.All(config.configWave.GetWave(id).wave, enemy => Assert.InRange(enemy.EnemyID, 0, 3));
+				}
+			}
+		}
+	}
+}
