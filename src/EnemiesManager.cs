@@ -124,6 +124,9 @@ using QuariRix.Config;
 
 		void SpawnWave()
 		{
+			// A banner that outlives its match (EndGame) spawns nothing.
+			if (!mNeedUpdate)
+				return;
 			int mWaveID = mWaveIDs[mCurWaveIndex];
 			ConfigWaveRecord record = mConfigWave.GetWave(mWaveID);
 			// An unknown wave ID returns with mOnSpawnWave still true, so Update stops advancing

@@ -277,4 +277,15 @@ public class MatchTests : GameTest
 		}
 		Assert.StartsWith("0101", seen);
 	}
+
+	[Fact]
+	public void QuitDuringAWaveBannerLeavesNothingOfTheMatchInTheMenu()
+	{
+		Boot();
+		StartMatch();
+		Assert.NotNull(Object.FindObjectOfType<ShowTextEffect>());
+		Run("click Pause", "click Quit", "wait 3");
+		Assert.Null(Object.FindObjectOfType<ShowTextEffect>());
+		Assert.Null(Object.FindObjectOfType<BaseEnemy>());
+	}
 }
