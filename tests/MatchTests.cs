@@ -140,7 +140,10 @@ public class MatchTests : GameTest
 		Run("down ButtonCooldown", "up ButtonCooldown", "wait 1");
 		Assert.Equal(2f, Private<float>(enemy, "mCurrentHP"));
 		Assert.True(enemy.IsStunned());
-		Assert.True(Private<CharacterHPBar>(enemy, "mHPBar").gameObject.activeSelf);
+		GameObject bar = Private<CharacterHPBar>(enemy, "mHPBar").gameObject;
+		Assert.True(bar.activeSelf);
+		Run("wait 3");
+		Assert.False(bar.activeSelf);
 	}
 
 	[Fact]
