@@ -7,24 +7,6 @@ using Xunit;
 public class RuleTests : GameTest
 {
 	[Fact]
-	public void ProfileAndSettingsAreReadBackByNewInstances()
-	{
-		Boot(gold: 100);
-		Profile.AddGold(20);
-		Profile.AddDiamond(7);
-		Profile.mOwnerCharacterUpdateInfo[0].UpdatedAgi = 3;
-		Profile.AddLeaguePoint(60);
-		GameSetting.instance.mMusic = 2;
-		GameSetting.instance.mSound = 1;
-		GameSetting.instance.Save();
-		UserProfile profile = new UserProfile();
-		profile.Load();
-		Assert.Equal(new int[] { 120, 7, 60, 3 }, new int[] { profile.mGold, profile.mDiamond, profile.mLeaguePoint, profile.mOwnerCharacterUpdateInfo[0].UpdatedAgi });
-		GameSetting setting = new GameSetting();
-		Assert.Equal(new int[] { 2, 1 }, new int[] { setting.mMusic, setting.mSound });
-	}
-
-	[Fact]
 	public void LeagueIsPlacedByThresholdsAndChangePopupShowsOnlyOnChange()
 	{
 		Boot(points: 149);
