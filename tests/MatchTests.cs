@@ -78,14 +78,22 @@ public class MatchTests : GameTest
 		Assert.Equal(180, arrow.transform.eulerAngles.z, 1);
 	}
 
-	[Fact]
-	public void HeldKickSendsTheBallAlongTheAimThenCoolsDown()
+	/// <summary>
+	/// A match in play, with the player walked onto the ball.
+	/// </summary>
+	Ball StartMatchHoldingTheBall()
 	{
 		Boot();
 		StartMatch();
-		Ball ball = Match.GetBall();
 		Run("axis 1 0", "wait 1", "axis 0 0");
-		Assert.Same(Match.GetMC(), ball.Holder);
+		Assert.Same(Match.GetMC(), Match.GetBall().Holder);
+		return Match.GetBall();
+	}
+
+	[Fact]
+	public void HeldKickSendsTheBallAlongTheAimThenCoolsDown()
+	{
+		Ball ball = StartMatchHoldingTheBall();
 		Run("down ButtonCooldown#2", "wait 0.5", "up ButtonCooldown#2");
 		ButtonWithHoldValue kick = Find<ButtonWithHoldValue>("ButtonCooldown#2");
 		Assert.False(kick.CanTriggered());
@@ -100,9 +108,8 @@ public class MatchTests : GameTest
 	[Fact]
 	public void ReleaseOutsideCancelsTheKick()
 	{
-		Boot();
-		StartMatch();
-		Run("axis 1 0", "wait 1", "axis 0 0", "down ButtonCooldown#2", "wait 0.3", "cancel ButtonCooldown#2", "wait 1");
+		StartMatchHoldingTheBall();
+		Run("down ButtonCooldown#2", "wait 0.3", "cancel ButtonCooldown#2", "wait 1");
 		Assert.Same(Match.GetMC(), Match.GetBall().Holder);
 		Assert.Equal(Player.ePlayerState.EPS_IDLE, Match.GetMC().GetPlayerCurrentState());
 	}
@@ -110,11 +117,9 @@ public class MatchTests : GameTest
 	[Fact]
 	public void SuperBallKicksHardAndShrinksTheBall()
 	{
-		Boot();
-		StartMatch();
-		Ball ball = Match.GetBall();
-		Vector3 scale = ball.transform.localScale;
-		Run("axis 1 0", "wait 1", "axis 0 0", "down ButtonCooldown#3", "up ButtonCooldown#3", "wait 1");
+		Vector3 scale = Resources.Load<GameObject>("Prefabs/Ball").transform.localScale;
+		Ball ball = StartMatchHoldingTheBall();
+		Run("down ButtonCooldown#3", "up ButtonCooldown#3", "wait 1");
 		Assert.Null(ball.Holder);
 		Assert.True(ball.transform.localScale.x < scale.x, ball.transform.localScale + " " + scale);
 		Assert.NotNull(ball.OnHitEffectList);
@@ -174,7 +179,7 @@ public class MatchTests : GameTest
 		Vector3 position = Match.GetMC().transform.position;
 		EnemiesManager.instance.CreateItem(position, eObjectType.DIAMOND, 0, 3);
 		EnemiesManager.instance.CreateItem(position, eObjectType.COIN, 0, 5);
-		Run("wait 0.2", "show");
+		Run("wait 0.2");
 		Assert.Equal("5", Find<UnityEngine.UI.Text>("Gold").text);
 		Assert.Equal("3", Find<UnityEngine.UI.Text>("Diamond").text);
 	}
@@ -182,10 +187,8 @@ public class MatchTests : GameTest
 	[Fact]
 	public void BulletHurtsAndStunsOnceAndTheBallIsDropped()
 	{
-		Boot();
-		StartMatch();
+		StartMatchHoldingTheBall();
 		MainCharacter mc = Match.GetMC();
-		Run("axis 1 0", "wait 1", "axis 0 0");
 		float hp = Private<float>(mc, "mCurrentHP");
 		Bullet bullet = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Enemy/Bullet")).GetComponent<Bullet>();
 		bullet.OnHitEffectList = new SkillEffectConfig[] { new SkillEffectConfig(), new SkillEffectConfig() };
