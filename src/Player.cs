@@ -313,8 +313,9 @@ public class Player : BaseCharacter
 				TakeHit(effects);
 			}
 
-			// Not the ball it has just kicked.
-			if (mCanUseBall && !IsStunned() && ball.Holder == null && !(ball.OnKicked && ball.LastHolder == this))
+			// Not the ball it has just kicked while that still moves as a kicked ball (speed 3 and up,
+			// as its trail shows); once slower it is free to take again.
+			if (mCanUseBall && !IsStunned() && ball.Holder == null && !(ball.OnKicked && ball.LastHolder == this && ball.GetVelocity().magnitude >= 3))
 			{
 				mBall = ball;
 				ball.Holder = this;

@@ -103,6 +103,9 @@ public class MatchTests : GameTest
 		Assert.True(ball.transform.position.x > start + 2);
 		// Without the ball the kick cannot be cast: its button greys.
 		Assert.False(kick.CanTriggered());
+		// Once the ball has stopped, the kicker takes it again on the first touch.
+		Run("wait 2", "axis 1 0", "wait 3", "axis 0 0");
+		Assert.Same(Match.GetMC(), ball.Holder);
 	}
 
 	[Fact]
