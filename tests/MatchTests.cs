@@ -120,11 +120,16 @@ public class MatchTests : GameTest
 	[Fact]
 	public void SuperBallKicksHardAndShrinksTheBall()
 	{
-		Vector3 scale = Resources.Load<GameObject>("Prefabs/Ball").transform.localScale;
 		Ball ball = StartMatchHoldingTheBall();
-		Run("down ButtonCooldown#3", "up ButtonCooldown#3", "wait 1");
-		Assert.Null(ball.Holder);
-		Assert.True(ball.transform.localScale.x < scale.x, ball.transform.localScale + " " + scale);
+		Run("down ButtonCooldown#3", "up ButtonCooldown#3");
+		for (int i = 0; i < 100 && ball.Holder != null; i++)
+		{
+			mHost.Frame();
+		}
+		Assert.Equal(new Vector3(0.4f, 0.4f, 1), ball.mTargetScale);
+		mHost.Frame();
+		// A normal kick after the same short press leaves at about 4.
+		Assert.True(ball.GetVelocity().magnitude > 10, ball.GetVelocity().ToString());
 		Assert.NotNull(ball.OnHitEffectList);
 	}
 
@@ -266,6 +271,10 @@ public class MatchTests : GameTest
 		Run("click Pause", "click Quit", "wait 0.2");
 		Assert.IsType<MainMenuState>(GameStateManager.instance.CurrentState);
 		Assert.Contains("MainMenuTopBar", mHost.Show());
+		// Leaving the match popped its popup and dropped its menu.
+		Assert.Null(PopUpManager.instance.GetCurrentPopup());
+		Assert.Null(Find<PopupBase>("PopupPause"));
+		Assert.Null(Find<BaseMenu>("InGameHUD"));
 	}
 
 	[Fact]

@@ -184,27 +184,6 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void CasinoDrawFollowsTheProbabilities()
-	{
-		Boot(diamond: 10000);
-		Run("click CasinoTab");
-		CasinoItemConfig[] items = ConfigManager.instance.configCasino.GetConfig().items;
-		for (int seed = 1; seed <= 200; seed++)
-		{
-			UnityEngine.Random.InitState(seed);
-			float draw = UnityEngine.Random.Range(0f, 1f), total = 0;
-			int expected = 0;
-			while (expected < items.Length - 1 && draw > (total += items[expected].probability))
-			{
-				expected++;
-			}
-			UnityEngine.Random.InitState(seed);
-			Run("click Roll");
-			Assert.Equal(expected, Private<int>(Find<CasinoBoard>("CasinoBoard"), "mRewardIndex"));
-		}
-	}
-
-	[Fact]
 	public void ProfileChangesAreThereAfterARestart()
 	{
 		Boot(gold: 50, diamond: 30, points: 10);

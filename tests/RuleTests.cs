@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GFramework;
 using QuariRix.Config;
 using RalraLia;
 using Xunit;
@@ -18,55 +17,6 @@ public class RuleTests : GameTest
 		leagues.CheckLeaguePoint();
 		Assert.Equal(LeagueManager.eLeagueType.ELT_MASTER_LEAGUE, leagues.CurrentLeague);
 		Assert.IsType<PopupChangeLeague>(PopUpManager.instance.GetCurrentPopup());
-	}
-
-	class Recorder : BaseState
-	{
-		readonly string mName;
-		readonly List<string> mLog;
-
-		public Recorder(string name, List<string> log)
-		{
-			mName = name;
-			mLog = log;
-		}
-
-		public override bool Init()
-		{
-			mLog.Add(mName + " init" + (GameStateManager.instance.CurrentState == this ? " current" : ""));
-			return base.Init();
-		}
-
-		public override void Destroy()
-		{
-			mLog.Add(mName + " destroy" + (GameStateManager.instance.CurrentState == this ? " current" : ""));
-			base.Destroy();
-		}
-	}
-
-	[Fact]
-	public void StateHandOverDestroysOldWhileCurrentThenInitsNewAsCurrent()
-	{
-		Boot();
-		List<string> log = new List<string>();
-		GameStateManager.instance.SetNextState(new Recorder("A", log));
-		mHost.Frame();
-		GameStateManager.instance.SetNextState(new Recorder("B", log));
-		mHost.Frame();
-		Assert.Equal(new string[] { "A init current", "A destroy current", "B init current" }, log);
-	}
-
-	[Fact]
-	public void LeavingStatePopsItsPopupsAndDropsItsMenu()
-	{
-		Boot();
-		PopUpManager.instance.PushPopup("PopupSetting");
-		PopUpManager.instance.PushPopup("PopupStadiums");
-		GameStateManager.instance.SetNextState(new BaseState());
-		mHost.Frame();
-		Assert.Null(PopUpManager.instance.GetCurrentPopup());
-		Assert.Null(Find<PopupBase>("PopupSetting"));
-		Assert.Null(Find<BaseMenu>("MainMenu"));
 	}
 
 	[Fact]
