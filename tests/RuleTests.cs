@@ -22,6 +22,7 @@ public class RuleTests : GameTest
 	[Fact]
 	public void ConfigGivesFiveAscendingLeaguesWhoseWavesExist()
 	{
+		Boot();
 		ConfigManager config = ConfigManager.instance;
 		List<LeagueInfo> leagues = config.configLeague.GetConfigLeagueInfos();
 		Assert.Equal(5, leagues.Count);

@@ -22,7 +22,7 @@ namespace GFramework
 
 		private ProfileData mProfile;
 
-		public static string GetFilePath(string name, bool isLocal)
+		private static string GetFilePath(string name, bool isLocal)
 		{
 			string folder = RalraLia.Utility.GetSavePath() + (isLocal ? string.Empty : kOnlineFolder);
 			Directory.CreateDirectory(folder);

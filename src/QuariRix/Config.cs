@@ -158,11 +158,6 @@ namespace QuariRix.Config
 		public ConfigCasino configCasino;
 		public ConfigWave configWave;
 
-		public ConfigManager()
-		{
-			Init();
-		}
-
 		public void Init()
 		{
 			configLeague = new ConfigLeague(Load("league"));
