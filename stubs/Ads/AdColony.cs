@@ -9,12 +9,7 @@ public static class AdColony
 	/// <summary>Called (with true) when a shown video finishes; game code registers it.</summary>
 	public static VideoFinishedDelegate OnVideoFinished;
 
-	/// <summary>Test switch: false makes IsVideoAvailable answer false.</summary>
-	public static bool HasVideos = true;
-
 	static string[] sZones;
-
-	public static bool IsConfigured { get { return sZones != null; } }
 
 	public static void Configure(string appVersion, string appId, params string[] zoneIds)
 	{
@@ -23,7 +18,7 @@ public static class AdColony
 
 	public static bool IsVideoAvailable(string zoneId)
 	{
-		return HasVideos && sZones != null && Array.IndexOf(sZones, zoneId) >= 0;
+		return sZones != null && Array.IndexOf(sZones, zoneId) >= 0;
 	}
 
 	public static bool ShowVideoAd(string zoneId)

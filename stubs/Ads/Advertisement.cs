@@ -15,8 +15,6 @@ namespace UnityEngine.Advertisements
 	{
 		/// <summary>Test switch: false makes IsReady answer false.</summary>
 		public static bool HasVideos = true;
-		/// <summary>Test switch: the result a shown video reports (Finished by default).</summary>
-		public static ShowResult ShowAnswer = ShowResult.Finished;
 
 		/// <summary>Set by Initialize; tests may clear it.</summary>
 		public static bool isInitialized { get; set; }
@@ -33,7 +31,7 @@ namespace UnityEngine.Advertisements
 
 		public static void Show(string placementId = null, ShowOptions options = null)
 		{
-			ShowResult result = IsReady(placementId) ? ShowAnswer : ShowResult.Failed;
+			ShowResult result = IsReady(placementId) ? ShowResult.Finished : ShowResult.Failed;
 			AdVideoPlayer.Play("Unity Ads video " + (placementId ?? "(default)"), delegate
 			{
 				if (options != null && options.resultCallback != null)

@@ -55,15 +55,10 @@ namespace SimpleJSON
 		public virtual int Count { get { return 0; } }
 		/// <summary>The text of a string, number or bool ("" for null, objects and arrays).</summary>
 		public virtual string Value { get { return ""; } set { } }
-		public virtual IEnumerable<JSONNode> Children { get { return new JSONNode[0]; } }
-		public virtual IEnumerable<string> Keys { get { return new string[0]; } }
 		public virtual void Add(string aKey, JSONNode aItem) { }
 		public void Add(JSONNode aItem) { Add(null, aItem); }
 		internal virtual void SetRaw(string text) { }
 		internal abstract void Write(StringBuilder sb);
-
-		public JSONArray AsArray { get { return this as JSONArray; } }
-		public JSONClass AsObject { get { return this as JSONClass; } }
 
 		public int AsInt
 		{
@@ -88,8 +83,6 @@ namespace SimpleJSON
 			get { return AsDouble != 0; }
 			set { SetRaw(value ? "true" : "false"); }
 		}
-
-		public static implicit operator JSONNode(string s) { return new JSONData(s); }
 
 		public override string ToString()
 		{
@@ -120,8 +113,6 @@ namespace SimpleJSON
 		}
 
 		public override int Count { get { return mKeys.Count; } }
-		public override IEnumerable<string> Keys { get { return mKeys.ToArray(); } }
-		public override IEnumerable<JSONNode> Children { get { return mKeys.ConvertAll(k => mDict[k]); } }
 
 		public override void Add(string aKey, JSONNode aItem)
 		{
@@ -155,7 +146,6 @@ namespace SimpleJSON
 		}
 
 		public override int Count { get { return mList.Count; } }
-		public override IEnumerable<JSONNode> Children { get { return mList.ToArray(); } }
 		public override void Add(string aKey, JSONNode aItem) { mList.Add(OrNull(aItem)); }
 
 		internal override void Write(StringBuilder sb)
@@ -182,8 +172,6 @@ namespace SimpleJSON
 		public JSONData(double aData) { AsDouble = aData; }
 		public JSONData(bool aData) { AsBool = aData; }
 		internal JSONData(string text, bool raw) { mText = text; mRaw = raw; }
-
-		public bool IsNull { get { return mText == null; } }
 
 		public override string Value
 		{

@@ -24,15 +24,10 @@ public static class SoundManager
 	public static bool SFXMuted { get; private set; }
 	public static float MusicVolume { get; private set; } = 1f;
 	public static float SFXVolume { get; private set; } = 1f;
-	/// <summary>The music playing (null before any), and the last sound effect played.</summary>
-	public static AudioClip CurrentMusic { get; private set; }
-	public static string LastSFX { get; private set; }
-	public static SoundConnection CurrentConnection { get; private set; }
 
 	public static SoundConnection CreateSoundConnection(string level, PlayMethod method, params AudioClip[] clips)
 	{
-		CurrentConnection = new SoundConnection(level, method, clips);
-		return CurrentConnection;
+		return new SoundConnection(level, method, clips);
 	}
 
 	public static void MuteMusic(bool toggle) { MusicMuted = toggle; }
@@ -42,13 +37,11 @@ public static class SoundManager
 
 	public static void Play(AudioClip clip, bool loop = false)
 	{
-		CurrentMusic = clip;
 		Debug.Log("Sound: music " + (clip != null ? clip.name : "(none)") + (loop ? " looped" : "") + State(MusicMuted, MusicVolume));
 	}
 
 	public static void PlaySFX(string clipName, bool looping = false, float delay = 0f)
 	{
-		LastSFX = clipName;
 		Debug.Log("Sound: sfx " + clipName + (looping ? " looped" : "") + (delay > 0f ? " after " + delay + " s" : "") + State(SFXMuted, SFXVolume));
 	}
 

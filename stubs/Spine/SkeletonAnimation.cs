@@ -41,9 +41,6 @@ namespace Spine.Unity
 
 		public Spine.AnimationState state { get { return mState; } }
 
-		/// <summary>Seconds played of the current loop.</summary>
-		public float TrackTime { get { return mTime; } }
-
 		/// <summary>Setting a different name starts that animation from its beginning.</summary>
 		public string AnimationName
 		{

@@ -19,11 +19,6 @@ namespace UnityEngine
             get { return (Touch[])sTouches.Clone(); }
         }
 
-        public static int touchCount
-        {
-            get { return sTouches.Length; }
-        }
-
         internal static void SetTouches(Touch[] touches)
         {
             sTouches = touches == null ? new Touch[0] : (Touch[])touches.Clone();

@@ -42,7 +42,6 @@ namespace UnityEngine
             Send(url, postData == null ? HttpMethod.Get : HttpMethod.Post, postData == null ? null : new ByteArrayContent(postData), headers);
         }
 
-        public bool isDone { get { return mDone; } }
         public string error { get { return mDone ? mError : null; } }
         public byte[] bytes { get { return mDone ? mBytes : new byte[0]; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }

@@ -11,7 +11,7 @@ namespace UnityEngine
 	{
 		static readonly Assembly sStubs = typeof(Object).Assembly;
 
-		internal static Object Clone(Object original, Transform parent, bool setPose, Vector3 position, Quaternion rotation)
+		internal static Object Clone(Object original)
 		{
 			if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			var src = original as GameObject ?? (original is Component ? ((Component)original).mGameObject : null);
@@ -24,9 +24,7 @@ namespace UnityEngine
 				var c = kv.Key as Component;
 				if (c != null && !(c is Transform)) CopyFields(c, kv.Value, map);
 			}
-			Transform t = root.transform;
-			Host.Link(t, parent);
-			if (setPose) { t.position = position; t.rotation = rotation; }
+			Host.Link(root.transform, null);
 			Host.SyncTree(root);
 			return map[original];
 		}
@@ -56,7 +54,7 @@ namespace UnityEngine
 			return g;
 		}
 
-		// Game types: public and [SerializeField] fields; stub types: all instance fields. Never statics,
+		// Game types: public fields; stub types: all instance fields. Never statics,
 		// delegates, readonly or [NonSerialized] ones. The engine's own base classes keep their state.
 		static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
 		{
@@ -66,7 +64,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-					if (!stub && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+					if (!stub && !f.IsPublic) continue;
 					object v;
 					if (Copy(f.GetValue(src), map, out v)) f.SetValue(dst, v);
 				}
@@ -96,13 +94,6 @@ namespace UnityEngine
 				var nl = (IList)Activator.CreateInstance(t);
 				foreach (var x in (IList)v) { Copy(x, map, out e); nl.Add(e); }
 				r = nl;
-				return true;
-			}
-			if (t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly)
-			{
-				try { r = Activator.CreateInstance(t, true); }
-				catch (Exception) { return false; }
-				CopyFields(v, r, map);
 				return true;
 			}
 			return false;

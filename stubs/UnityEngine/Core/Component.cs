@@ -17,13 +17,8 @@ namespace UnityEngine
 		public override string name { get => mGameObject.name; set => mGameObject.name = value; }
 
 		public T GetComponent<T>() => mGameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => mGameObject.GetComponent(type);
-		public T[] GetComponents<T>() => mGameObject.GetComponents<T>();
-		public Component[] GetComponents(Type type) => mGameObject.GetComponents(type);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => mGameObject.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => mGameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => mGameObject.GetComponentInParent<T>();
-		public void SendMessage(string methodName, object value = null) => mGameObject.SendMessage(methodName, value);
 	}
 
 	public class Behaviour : Component
@@ -40,7 +35,6 @@ namespace UnityEngine
 				if (mGameObject != null && mGameObject.mInScene) Host.Sync(this);
 			}
 		}
-		public bool isActiveAndEnabled => mEnabled && mGameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -73,9 +67,6 @@ namespace UnityEngine
 			co.Step();
 			return co;
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.mDone = true; }
-		public void StopCoroutine(IEnumerator routine) { foreach (var c in mCoroutines) if (c.mRoot == routine) c.mDone = true; }
-		public void StopCoroutine(string methodName) { foreach (var c in mCoroutines) if (c.mMethod == methodName) c.mDone = true; }
 		public void StopAllCoroutines() { foreach (var c in mCoroutines) c.mDone = true; mCoroutines.Clear(); }
 	}
 }

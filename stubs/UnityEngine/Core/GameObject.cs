@@ -77,8 +77,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { foreach (var c in mComponents) if (c is T r) return r; return default(T); }
 		public Component GetComponent(Type type) { foreach (var c in mComponents) if (type.IsInstanceOfType(c)) return c; return null; }
-		public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in mComponents) if (c is T r) l.Add(r); return l.ToArray(); }
-		public Component[] GetComponents(Type type) => mComponents.FindAll(c => type.IsInstanceOfType(c)).ToArray();
 
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{

@@ -8,14 +8,10 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static readonly System.Diagnostics.Stopwatch sClock = System.Diagnostics.Stopwatch.StartNew();
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float timeScale { get; set; } = 1f;
 		public static float time { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float realtimeSinceStartup => (float)sClock.Elapsed.TotalSeconds;
 	}
 
 	public static class Screen
@@ -49,15 +45,13 @@ namespace UnityEngine
 		// Runs one frame: touches, fixed steps (FixedUpdate, physics), Start, Update, coroutines, LateUpdate, destroys.
 		public static void Frame(float dt)
 		{
-			float scaled = dt * Time.timeScale;
-			Time.unscaledDeltaTime = dt;
-			Time.deltaTime = scaled;
-			Time.time += scaled;
+			Time.deltaTime = dt;
+			Time.time += dt;
 			Time.frameCount++;
 			Input.SetTouches(sTaps.ToArray());
 			sTaps.Clear();
 			RunStarts();
-			sFixedTime += scaled;
+			sFixedTime += dt;
 			float step = Time.fixedDeltaTime;
 			while (step > 0 && sFixedTime >= step - 1e-5f)
 			{
@@ -65,7 +59,7 @@ namespace UnityEngine
 				Time.deltaTime = step;
 				Pass("FixedUpdate");
 				try { Physics2D.Simulate(step); } catch (Exception e) { Debug.LogException(e); }
-				Time.deltaTime = scaled;
+				Time.deltaTime = dt;
 			}
 			RunStarts();
 			Pass("Update");
@@ -246,11 +240,6 @@ namespace UnityEngine
 			if (Object.IsNull(o)) return;
 			var g = o as GameObject;
 			var c = o as Component;
-			if ((g ?? (c != null ? c.mGameObject : null)) is GameObject owner && !owner.mInScene)
-			{
-				Debug.LogError("Destroying assets is not permitted to avoid data loss: " + o.name);
-				return;
-			}
 			if (g != null)
 			{
 				g.mDying = true;
@@ -261,7 +250,6 @@ namespace UnityEngine
 				t.mParent = null;
 				MarkDestroyed(g);
 			}
-			else if (o is Transform) Debug.LogError("Can't destroy Transform component of '" + o.name + "'.");
 			else if (c != null)
 			{
 				c.mDying = true;

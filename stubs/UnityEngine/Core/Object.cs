@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Object base class and the HideInInspector/SerializeField attributes (engine stand-in).
+// Stand-in for UnityEngine's Object base class and the HideInInspector attribute (engine stand-in).
 using System;
 using System.Collections.Generic;
 
@@ -26,21 +26,16 @@ namespace UnityEngine
 
 		internal Object CloneAsset() => (Object)MemberwiseClone();
 
-		public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, Vector3.zero, Quaternion.identity);
+		public static Object Instantiate(Object original) => Cloner.Clone(original);
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, true, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, false, Vector3.zero, Quaternion.identity); }
 
 		public static void Destroy(Object obj, float t = 0f) => Host.QueueDestroy(obj, t);
 		public static void DestroyObject(Object obj, float t = 0f) => Host.QueueDestroy(obj, t);
 		public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
-		public static void DontDestroyOnLoad(Object target) { }
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type) { var l = Find(type, true); return l.Count > 0 ? l[0] : null; }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Find(typeof(T), false).ConvertAll(o => (T)o).ToArray(); }
-		public static Object[] FindObjectsOfType(Type type) => Find(type, false).ToArray();
 
 		static List<Object> Find(Type type, bool first)
 		{
@@ -57,7 +52,4 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 }

@@ -12,10 +12,8 @@ namespace UnityEngine
 {
 	public class Sprite : Object
 	{
-		// Bounds centred on 0, size in units at 100 pixels a unit; rect in pixels.
+		// Bounds centred on 0, size in units at 100 pixels a unit.
 		public Bounds bounds { get; internal set; }
-		public Rect rect { get; internal set; }
-		public float pixelsPerUnit => 100f;
 	}
 
 	public class TextAsset : Object
@@ -49,8 +47,8 @@ namespace UnityEngine
 			switch (Path.GetExtension(file).ToLowerInvariant())
 			{
 				case ".prefab": return "prefab";
-				case ".png": case ".jpg": return "sprite";
-				case ".json": case ".txt": case ".bytes": case ".xml": case ".csv": return "text";
+				case ".png": return "sprite";
+				case ".json": return "text";
 				default: return "audio";
 			}
 		}
@@ -58,7 +56,7 @@ namespace UnityEngine
 		static bool Fits(string kind, Type type)
 		{
 			if (type == typeof(Object)) return true;
-			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || type.IsInterface) return kind == "prefab";
+			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return kind == "prefab";
 			if (typeof(Sprite).IsAssignableFrom(type)) return kind == "sprite";
 			if (typeof(TextAsset).IsAssignableFrom(type)) return kind == "text";
 			return typeof(AudioClip).IsAssignableFrom(type) && kind == "audio";
@@ -102,7 +100,7 @@ namespace UnityEngine
 					byte[] b = File.ReadAllBytes(file);
 					int w = b.Length >= 24 ? (b[16] << 24) | (b[17] << 16) | (b[18] << 8) | b[19] : 0;
 					int h = b.Length >= 24 ? (b[20] << 24) | (b[21] << 16) | (b[22] << 8) | b[23] : 0;
-					asset = new Sprite { bounds = new Bounds(Vector3.zero, new Vector3(w / 100f, h / 100f, 0)), rect = new Rect(0, 0, w, h) };
+					asset = new Sprite { bounds = new Bounds(Vector3.zero, new Vector3(w / 100f, h / 100f, 0)) };
 					break;
 				case "text": asset = new TextAsset { text = File.ReadAllText(file) }; break;
 				default: asset = new AudioClip(); break;
@@ -174,14 +172,14 @@ namespace UnityEngine
 			return found;
 		}
 
-		// Sets a public (or [SerializeField]) field, else a public property, from a JSON value.
+		// Sets a public field, else a public property, from a JSON value.
 		static void Set(object target, string name, JsonElement v, GameObject root)
 		{
 			Type type = target.GetType();
 			for (Type t = type; t != null; t = t.BaseType)
 			{
-				var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+				var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				if (f != null)
 				{
 					f.SetValue(target, Value(v, f.FieldType, root, f.GetValue(target)));
 					return;
@@ -209,7 +207,7 @@ namespace UnityEngine
 			if (t == typeof(string)) return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
 			if (t == typeof(bool)) return v.GetBoolean();
 			if (t.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString(), true) : Enum.ToObject(t, v.GetInt64());
-			if (t.IsPrimitive || t == typeof(decimal))
+			if (t.IsPrimitive)
 			{
 				double d = v.ValueKind == JsonValueKind.String ? double.Parse(v.GetString(), CultureInfo.InvariantCulture) : v.GetDouble();
 				return Convert.ChangeType(d, t, CultureInfo.InvariantCulture);
@@ -217,8 +215,6 @@ namespace UnityEngine
 			if (t == typeof(Vector2)) return new Vector2(F(v, 0, 0), F(v, 1, 0));
 			if (t == typeof(Vector3)) return new Vector3(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0));
 			if (t == typeof(Color)) return new Color(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0), F(v, 3, 1));
-			if (t == typeof(Quaternion)) return Quaternion.Euler(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0));
-			if (t == typeof(Rect)) return new Rect(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0), F(v, 3, 0));
 			if (typeof(UnityEventBase).IsAssignableFrom(t))
 			{
 				var ev = cur as UnityEventBase ?? (UnityEventBase)Activator.CreateInstance(t, true);
@@ -235,7 +231,7 @@ namespace UnityEngine
 				}
 				return ev;
 			}
-			if (typeof(Object).IsAssignableFrom(t) || t.IsInterface) return Ref(v.GetString(), t, root);
+			if (typeof(Object).IsAssignableFrom(t)) return Ref(v.GetString(), t, root);
 			if (t.IsArray)
 			{
 				var a = Array.CreateInstance(t.GetElementType(), v.GetArrayLength());
@@ -249,13 +245,7 @@ namespace UnityEngine
 				foreach (var x in v.EnumerateArray()) l.Add(Value(x, t.GetGenericArguments()[0], root, null));
 				return l;
 			}
-			if (v.ValueKind == JsonValueKind.Object && !t.IsAbstract && t.Namespace != "System.Collections.Generic")
-			{
-				object o = cur ?? Activator.CreateInstance(t, true);
-				foreach (var p in v.EnumerateObject()) Set(o, p.Name, p.Value, root);
-				return o;
-			}
-			return JsonSerializer.Deserialize(v.GetRawText(), t, new JsonSerializerOptions { IncludeFields = true });
+			throw new NotSupportedException(t.Name);
 		}
 
 		static GameObject Child(GameObject root, string path)
@@ -268,9 +258,9 @@ namespace UnityEngine
 		// A path inside the prefab ("" = root) for objects and components, else an asset from Resources.
 		static Object Ref(string path, Type t, GameObject root)
 		{
-			bool sceneType = t == typeof(Object) || t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) || t.IsInterface;
+			bool sceneType = t == typeof(Object) || t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
 			GameObject g = sceneType && root != null ? Child(root, path) : null;
-			if (g == null) return Load(path, t.IsInterface ? typeof(Object) : t);
+			if (g == null) return Load(path, t);
 			if (t == typeof(GameObject) || t == typeof(Object)) return g;
 			var c = g.GetComponent(t);
 			if (c == null) Debug.LogWarning("Prefab: " + path + " has no " + t.Name);

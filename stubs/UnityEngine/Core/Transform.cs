@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform mParent;
 		internal List<Transform> mChildren = new List<Transform>();
@@ -81,7 +81,6 @@ namespace UnityEngine
 			return cur;
 		}
 		public void SetAsFirstSibling() => Move(true);
-		public void SetAsLastSibling() => Move(false);
 		void Move(bool first)
 		{
 			if (mParent != null)
@@ -94,8 +93,6 @@ namespace UnityEngine
 
 		// Rotates about a local axis by an angle in radians.
 		public void RotateAroundLocal(Vector3 axis, float angle) => mRot = mRot * Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis);
-
-		public IEnumerator GetEnumerator() => mChildren.ToArray().GetEnumerator();
 
 		internal virtual void CopyLocal(Transform s) { mPos = s.mPos; mRot = s.mRot; mScale = s.mScale; }
 	}
@@ -112,7 +109,6 @@ namespace UnityEngine
 		public Vector3 anchoredPosition3D { get; set; }
 		public Vector2 offsetMin { get; set; }
 		public Vector2 offsetMax { get; set; }
-		public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
 
 		internal override void CopyLocal(Transform s)
 		{

@@ -70,7 +70,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { mListeners.Add(call); }
-        public void RemoveListener(UnityAction call) { mListeners.Remove(call); }
 
         public void Invoke()
         {
@@ -84,7 +83,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { mListeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { mListeners.Remove(call); }
 
         public void Invoke(T0 arg0)
         {
