@@ -48,7 +48,7 @@ namespace UnityEngine
 			{
 				case ".prefab": return "prefab";
 				case ".png": return "sprite";
-				case ".json": return "text";
+				case ".json": case ".txt": return "text";
 				default: return "audio";
 			}
 		}
