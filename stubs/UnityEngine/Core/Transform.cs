@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine's Transform and RectTransform (engine stand-in).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
