@@ -147,8 +147,8 @@ namespace QuariRix.Config
 	}
 
 	/// <summary>
-	/// All the config data, read from the TextAssets under Resources/Config. Loaded when first used
-	/// and again on every Init.
+	/// All the config data, read from the TextAssets under Resources/Config by Init, which
+	/// MainMenuState.Init calls.
 	/// </summary>
 	public class ConfigManager : Singleton<ConfigManager>
 	{
