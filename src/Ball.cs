@@ -147,9 +147,9 @@ public class Ball : BaseCharacter
                 }
             }
 
-            // Reads mLastHolder unguarded, so a free ball is expected to have had a holder before.
-            mMCTrailEffect.SetActive(GetVelocity().magnitude >= 3 && mLastHolder.ObjectType == eObjectType.PLAYER);
-            mEnemyTrailEffect.SetActive(GetVelocity().magnitude >= 3 && mLastHolder.ObjectType == eObjectType.ENEMY_BASE);
+            // A ball that was never held shows no trail.
+            mMCTrailEffect.SetActive(GetVelocity().magnitude >= 3 && mLastHolder != null && mLastHolder.ObjectType == eObjectType.PLAYER);
+            mEnemyTrailEffect.SetActive(GetVelocity().magnitude >= 3 && mLastHolder != null && mLastHolder.ObjectType == eObjectType.ENEMY_BASE);
             // Z follows y so balls lower on screen draw in front.
             transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.y);
         }

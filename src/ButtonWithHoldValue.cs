@@ -147,6 +147,9 @@ public class ButtonWithHoldValue : MonoBehaviour, IPointerDownHandler, IPointerU
     }
     public void Disable()
     {
+        // A press being held is cancelled, so it neither charges nor fires on release.
+        if (isPointerDown)
+            OnButtonCancel();
         mEnable = false;
         mCooldownSlider.enabled = true;
         mCooldownSlider.value = 1f;

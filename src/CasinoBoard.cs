@@ -51,6 +51,9 @@ public class CasinoBoard : SingletonMono<CasinoBoard>
 
     public void Roll()
     {
+        // A spinning board, or too few diamonds, takes no roll.
+        if (mBoardState == eBoardState.EBS_FreeRoll || mBoardState == eBoardState.EBS_Roll2Reward || Singleton<UserProfile>.instance.mDiamond < mDiamond2Roll)
+            return;
         Singleton<UserProfile>.instance.PayDiamond(mDiamond2Roll);
 		mRollSpeed = 0;
 		mTimer = 0;

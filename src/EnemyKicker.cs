@@ -20,8 +20,8 @@ using UnityEngine;
 
 		protected override bool CanChaseTarget()
 		{
-			// mBall is read here before the null check on the next line, so a missing ball throws
-			// rather than returning false.
+			if (mBall == null)
+				return false;
 			Vector3 diffPos = mTarget.transform.position - mBall.transform.position;
 			diffPos.z = 0;
 			// Chases only a free, almost still ball that is at least one unit from the target.

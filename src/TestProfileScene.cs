@@ -32,7 +32,11 @@ public class TestProfileScene : MonoBehaviour
 
 	void OnLocalChanged(string value)
 	{
-		Singleton<ProfileMgr>.instance.SetMoney(uint.Parse(value));
+		// An empty field or a lone minus sign is not a number yet, and is not saved.
+		uint money;
+		if (!uint.TryParse(value, out money))
+			return;
+		Singleton<ProfileMgr>.instance.SetMoney(money);
 		Singleton<ProfileMgr>.instance.SaveProfile();
 	}
 }

@@ -39,6 +39,7 @@ public class WebRequest
 		// The callback gets the error text if one is set, else the body, as one string.
 		if( mCallback != null ) 
 			mCallback(string.IsNullOrEmpty(w.error) ? w.text : w.error );
+		w.Dispose();
 
 	}
 	/// <summary>
@@ -56,6 +57,7 @@ public class WebRequest
 		yield return w;
 		if( mCallback != null ) 
 			mCallback(string.IsNullOrEmpty(w.error) ? w.text : w.error );
+		w.Dispose();
 	}
 
 	public void AddParam(string pName, string pdata)

@@ -64,6 +64,11 @@ public class MatchTests : GameTest
 		StartMatch();
 		MainCharacter mc = Match.GetMC();
 		Ball ball = Match.GetBall();
+		// A ball that was never held, set rolling as by a collision, rolls and spins.
+		ball.GetComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
+		Run("wait 0.1");
+		Assert.NotEqual(0f, ball.GetComponentInChildren<SpriteRenderer>().transform.localEulerAngles.z);
+		ball.ResetForce();
 		Run("axis 1 0", "wait 3", "axis 0 0");
 		Assert.True(mc.transform.position.x > 3);
 		Assert.Same(mc, ball.Holder);
@@ -121,7 +126,8 @@ public class MatchTests : GameTest
 	public void SuperBallKicksHardAndShrinksTheBall()
 	{
 		Ball ball = StartMatchHoldingTheBall();
-		Run("down ButtonCooldown#3", "up ButtonCooldown#3");
+		// The kick is held meanwhile.
+		Run("down ButtonCooldown#2", "down ButtonCooldown#3", "up ButtonCooldown#3");
 		for (int i = 0; i < 100 && ball.Holder != null; i++)
 		{
 			mHost.Frame();
@@ -131,6 +137,9 @@ public class MatchTests : GameTest
 		// A normal kick after the same short press leaves at about 4.
 		Assert.True(ball.GetVelocity().magnitude > 10, ball.GetVelocity().ToString());
 		Assert.NotNull(ball.OnHitEffectList);
+		// The held kick lost its ball: it is cancelled, and its release casts nothing.
+		Run("wait 0.1", "up ButtonCooldown#2", "wait 0.1");
+		Assert.Equal(Player.ePlayerState.EPS_IDLE, Match.GetMC().GetPlayerCurrentState());
 	}
 
 	BaseEnemy SpawnWave(int wave)

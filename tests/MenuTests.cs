@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using GFramework;
 using QuariRix.Config;
@@ -169,11 +170,11 @@ public class MenuTests : GameTest
 	[Fact]
 	public void CasinoPaysSpinsAndStopsOnTheDrawnReward()
 	{
-		Boot(diamond: 25);
+		Boot(diamond: 15);
 		Transform board = Find<CasinoBoard>("CasinoBoard").mBoardImage.transform;
 		UnityEngine.Random.InitState(6);
-		Run("click CasinoTab", "click Roll", "wait 1");
-		Assert.Equal(15, Profile.mDiamond);
+		Run("click CasinoTab", "click Roll", "wait 1", "click Roll");
+		Assert.Equal(5, Profile.mDiamond);
 		Assert.NotEqual(0f, board.localEulerAngles.z);
 		Run("wait 8");
 		float angle = board.localEulerAngles.z;
@@ -181,6 +182,10 @@ public class MenuTests : GameTest
 		Assert.Equal(angle, board.localEulerAngles.z);
 		int reward = Private<int>(Find<CasinoBoard>("CasinoBoard"), "mRewardIndex");
 		Assert.InRange(((angle - reward * 45f) % 360 + 540) % 360 - 180, -10f, 10f);
+		// Too few diamonds for another roll.
+		Run("click Roll", "wait 1");
+		Assert.Equal(5, Profile.mDiamond);
+		Assert.Equal(angle, board.localEulerAngles.z);
 	}
 
 	[Fact]
@@ -201,6 +206,8 @@ public class MenuTests : GameTest
 	public void TopBarShowsProfileChanges()
 	{
 		Boot(gold: 5, diamond: 5, points: 5);
+		// The first boot's top bar is destroyed; it is no longer notified.
+		Restart();
 		Profile.AddGold(40);
 		Profile.PayDiamond(3);
 		Profile.AddLeaguePoint(12);
@@ -208,6 +215,7 @@ public class MenuTests : GameTest
 		Assert.Contains("MainMenuTopBar/LeaguePoint: 17", screen);
 		Assert.Contains("MainMenuTopBar/Gold: 45", screen);
 		Assert.Contains("MainMenuTopBar/Diamond: 2", screen);
+		Assert.Single(Private<Dictionary<string, List<UIEventListener>>>(UIEventManager.instance, "mSubscribers")["UIEvent_Update_UserProfile"]);
 	}
 
 	[Fact]

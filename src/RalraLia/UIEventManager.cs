@@ -52,6 +52,8 @@ namespace RalraLia
 				return;
 			}
             List<UIEventListener> aListenerList = mSubscribers[eventID];
+			// Destroyed listeners are dropped, not notified.
+			aListenerList.RemoveAll(listener => listener == null);
 			for (int i = 0; i < aListenerList.Count; ++i)
 			{
 				aListenerList[i].Notify();

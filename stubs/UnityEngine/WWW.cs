@@ -17,12 +17,13 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient sClient = new HttpClient();
         volatile bool mDone;
         byte[] mBytes = new byte[0];
         string mError;
+        HttpRequestMessage mRequest;
 
         // GET.
         public WWW(string url)
@@ -47,6 +48,13 @@ namespace UnityEngine
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public override bool keepWaiting { get { return !mDone; } }
 
+        // Releases the request and its body.
+        public void Dispose()
+        {
+            if (mRequest != null)
+                mRequest.Dispose();
+        }
+
         void Send(string url, HttpMethod method, HttpContent content, Dictionary<string, string> headers)
         {
             HttpRequestMessage request;
@@ -54,6 +62,7 @@ namespace UnityEngine
             {
                 request = new HttpRequestMessage(method, url);
                 request.Content = content;
+                mRequest = request;
                 if (headers != null)
                 {
                     foreach (KeyValuePair<string, string> h in headers)

@@ -17,11 +17,11 @@ namespace RalraLia.Ads.RalraLia
         }
 
         /// <summary>
-        /// Reports the video as watched to the end whatever ad_shown holds.
+        /// Reports the video as watched to the end only when ad_shown says it was shown.
         /// </summary>
         void OnVideoFinished(bool ad_shown)
         {
-            OnWatchVideoFinish(true);
+            OnWatchVideoFinish(ad_shown);
         }
 
         public override bool IsVideoAvailable()
