@@ -222,9 +222,9 @@ public class BaseEnemy : Player
 	protected void FaceTo(Vector3 target)
 	{
 		if (Mathf.Abs (target.x) > Mathf.Abs (target.y))
-			ChangeDirection (target.x > 0 ? ePlayerDirectionEnum.EPDE_RIGHT : ePlayerDirectionEnum.EPDE_LEFT);
+			ChangeDirection (target.x > 0 ? ePlayerDirectionEnum.EPD_Right : ePlayerDirectionEnum.EPD_Left);
 		else
-			ChangeDirection (target.y > 0 ? ePlayerDirectionEnum.EPDE_UP : ePlayerDirectionEnum.EPDE_DOWN);
+			ChangeDirection (target.y > 0 ? ePlayerDirectionEnum.EPD_Up : ePlayerDirectionEnum.EPD_Down);
 	}
 
 	private bool CanMoveTo(Vector3 nextPos)

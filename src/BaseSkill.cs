@@ -103,7 +103,7 @@ public class BaseSkill{
                     mOwner.ChangeDirection(mLastArrowDir.x>=0?Player.ePlayerDirectionEnum.EPD_Right:Player.ePlayerDirectionEnum.EPD_Left);
                 }
                 else{
-                    mOwner.ChangeDirection(mLastArrowDir.y>=0?Player.ePlayerDirectionEnum.EPD_Top:Player.ePlayerDirectionEnum.EPD_Bottom);
+                    mOwner.ChangeDirection(mLastArrowDir.y>=0?Player.ePlayerDirectionEnum.EPD_Up:Player.ePlayerDirectionEnum.EPD_Down);
                 }
             }
             else{
@@ -113,13 +113,13 @@ public class BaseSkill{
                 case Player.ePlayerDirectionEnum.EPD_Right:
                     mLastArrowDir = Vector3.right;
                     break;
-                case Player.ePlayerDirectionEnum.EPD_Top:
+                case Player.ePlayerDirectionEnum.EPD_Up:
                     mLastArrowDir = Vector3.up;
                     break;
                 case Player.ePlayerDirectionEnum.EPD_Left:
                     mLastArrowDir = Vector3.left;
                     break;
-                case Player.ePlayerDirectionEnum.EPD_Bottom:
+                case Player.ePlayerDirectionEnum.EPD_Down:
                     mLastArrowDir = Vector3.down;
                     break;
                 }

@@ -28,8 +28,7 @@ public class CharacterController : MonoBehaviour
 	public string front_stun;
 
 	/// <summary>
-	/// Indexed [direction][state]; cast order of both enums must match these slots, with slot 3
-	/// reusing idle.
+	/// Indexed [direction][state] by the enums' values, with the prepare-skill slot reusing idle.
 	/// </summary>
 	private string[][] mAnimationNames;
 	private Player mPlayer = null;
@@ -44,27 +43,26 @@ public class CharacterController : MonoBehaviour
 			mAnimationNames [i] = new string[6];
 		}
 
-        // Index 2 and index 0 both use side animations; ChangeAnimation mirrors all but
-        // EPDE_RIGHT.
-        mAnimationNames[2][0] = side_idle;
-		mAnimationNames[2][2] = side_run;
-		mAnimationNames[2][3] = side_idle;
-		mAnimationNames[2][1] = side_stun;
+        // Left and right both use side animations; ChangeAnimation mirrors all but EPD_Right.
+        mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Left][(int)Player.ePlayerState.EPS_IDLE] = side_idle;
+		mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Left][(int)Player.ePlayerState.EPS_MOVE] = side_run;
+		mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Left][(int)Player.ePlayerState.EPS_PREPARE_SKILL] = side_idle;
+		mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Left][(int)Player.ePlayerState.EPS_STUNNED] = side_stun;
 
-        mAnimationNames[0][0] = side_idle;
-		mAnimationNames[0][2] = side_run;
-		mAnimationNames[0][3] = side_idle;
-		mAnimationNames[0][1] = side_stun;
+        mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Right][(int)Player.ePlayerState.EPS_IDLE] = side_idle;
+		mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Right][(int)Player.ePlayerState.EPS_MOVE] = side_run;
+		mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Right][(int)Player.ePlayerState.EPS_PREPARE_SKILL] = side_idle;
+		mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Right][(int)Player.ePlayerState.EPS_STUNNED] = side_stun;
 
-        mAnimationNames[1][0] = back_idle;
-		mAnimationNames[1][2] = back_run;
-		mAnimationNames[1][3] = back_idle;
-		mAnimationNames[1][1] = back_stun;
+        mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Up][(int)Player.ePlayerState.EPS_IDLE] = back_idle;
+		mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Up][(int)Player.ePlayerState.EPS_MOVE] = back_run;
+		mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Up][(int)Player.ePlayerState.EPS_PREPARE_SKILL] = back_idle;
+		mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Up][(int)Player.ePlayerState.EPS_STUNNED] = back_stun;
 
-        mAnimationNames[3][0] = front_idle;
-		mAnimationNames[3][2] = front_run;
-		mAnimationNames[3][3] = front_idle;
-		mAnimationNames[3][1] = front_stun;
+        mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Down][(int)Player.ePlayerState.EPS_IDLE] = front_idle;
+		mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Down][(int)Player.ePlayerState.EPS_MOVE] = front_run;
+		mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Down][(int)Player.ePlayerState.EPS_PREPARE_SKILL] = front_idle;
+		mAnimationNames[(int)Player.ePlayerDirectionEnum.EPD_Down][(int)Player.ePlayerState.EPS_STUNNED] = front_stun;
     }
 
 	public void Init()
@@ -119,7 +117,7 @@ public class CharacterController : MonoBehaviour
         mSkeletonAnimation.timeScale = 1.0f;
         mSkeletonAnimation.loop = true;
         mSkeletonAnimation.AnimationName = mAnimationNames[(int)direction][(int)state];
-        transform.localEulerAngles = direction == Player.ePlayerDirectionEnum.EPDE_RIGHT
+        transform.localEulerAngles = direction == Player.ePlayerDirectionEnum.EPD_Right
             ? Vector3.zero
             : new Vector3(0, 180, 0);
     }

@@ -25,7 +25,7 @@ public class Player : BaseCharacter
 	}
 
 	/// <summary>
-	/// Right, up, left, down: times 90 gives the facing angle. The other names are the same four.
+	/// Right, up, left, down: times 90 gives the facing angle.
 	/// </summary>
 	public enum ePlayerDirectionEnum
 	{
@@ -33,13 +33,6 @@ public class Player : BaseCharacter
 		EPD_Up = 1,
 		EPD_Left = 2,
 		EPD_Down = 3,
-
-		EPD_Top = EPD_Up,
-		EPD_Bottom = EPD_Down,
-		EPDE_RIGHT = EPD_Right,
-		EPDE_UP = EPD_Up,
-		EPDE_LEFT = EPD_Left,
-		EPDE_DOWN = EPD_Down,
 	}
 
 	const float kHPPerStr = 2f;
