@@ -8,7 +8,7 @@ public class APCameraController : MonoBehaviour
     Vector2 mCameraBounds;
     Ball mBall;
     GameObject mBallArrowObj;
-    float mArrowHeight;
+    float mArrowLength;
 	// Use this for initialization
 	void Start () 
     {
@@ -32,7 +32,7 @@ public class APCameraController : MonoBehaviour
         mBallArrowObj.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
 
         // Width times the 0.2 scale: the sprite points along x, so its width is its length.
-        mArrowHeight = mBallArrowObj.GetComponent<SpriteRenderer>().sprite.bounds.size.x * 0.2f;
+        mArrowLength = mBallArrowObj.GetComponent<SpriteRenderer>().sprite.bounds.size.x * 0.2f;
 	}
 	
 	// Update is called once per frame
@@ -76,7 +76,7 @@ public class APCameraController : MonoBehaviour
                                 || mBall.Holder != null));
 
         // Inset from the edge by twice the arrow length; z of 1 puts it ahead of the camera.
-        mBallArrowObj.transform.localPosition = new Vector3((mCameraBounds.x - mArrowHeight * 2) * aBallDir.x, (mCameraBounds.y - mArrowHeight * 2) * aBallDir.y, 1);
+        mBallArrowObj.transform.localPosition = new Vector3((mCameraBounds.x - mArrowLength * 2) * aBallDir.x, (mCameraBounds.y - mArrowLength * 2) * aBallDir.y, 1);
 
 
 	}

@@ -19,7 +19,7 @@ public class BaseEnemy : Player
 	protected bool mEvadeMC = true;
 	protected bool mMoveRandom;
 	protected int mAttackRate;
-	private int mTempInt;
+	private int mEvadeDrift;
 
 	protected float GetIdleTime()
 	{
@@ -81,7 +81,7 @@ public class BaseEnemy : Player
 
 		mMoveRandom = false;
 		if (CanChaseTarget ()) {
-			SetMovePosToX ();
+			SetMovePosToTarget ();
 		} else {
 			mMoveRandom = true;
 			SetMovePosToRandom (0.5f, 2.5f);
@@ -93,7 +93,7 @@ public class BaseEnemy : Player
 	protected override void Update_EPS_MOVE (float dt)
 	{
 		if (CanChaseTarget ()) {
-			SetMovePosToX ();
+			SetMovePosToTarget ();
 			mMoveRandom = false;
 		} else if(!mMoveRandom) {
 			// Without a chase or random goal, the target becomes the current spot, ending the move
@@ -124,7 +124,7 @@ public class BaseEnemy : Player
         // A goal within 1 unit of the hero is dropped and the enemy rests.
         if ((mEvadeMC || mMoveRandom) && (mTargetPos - MCPos).sqrMagnitude < 1)
         {
-            mTempInt = 0;
+            mEvadeDrift = 0;
             mDisableTime = GetIdleTime();
             SetPlayerNextState(ePlayerState.EPS_IDLE);
         }
@@ -157,28 +157,28 @@ public class BaseEnemy : Player
 					dir.x *= -1;
 			}
 
-			// mTempInt gives hysteresis: once drifting toward the goal, the threshold drops from
+			// mEvadeDrift gives hysteresis: once drifting toward the goal, the threshold drops from
 			// 0.7 to 0.6.
-			if ((MCPos - transform.position).sqrMagnitude > 0.7f + (mTempInt > 0 ? -0.1f : 0))
+			if ((MCPos - transform.position).sqrMagnitude > 0.7f + (mEvadeDrift > 0 ? -0.1f : 0))
 			{
-			    mTempInt = 1;
+			    mEvadeDrift = 1;
                 dir = (dir + vToTarget).normalized;
 			}
 			else if((MCPos - transform.position).sqrMagnitude < 0.3f)
             {
-                mTempInt = -1;
+                mEvadeDrift = -1;
                 dir = (dir + vToMC).normalized;
             }
             else
             {
-                mTempInt = 0;
+                mEvadeDrift = 0;
             }
 
 			target = Vector3.MoveTowards (transform.position, transform.position + dir, mfPlayerSpeed * dt);
 		}
         else
         {
-            mTempInt = 0;
+            mEvadeDrift = 0;
             target = Vector3.MoveTowards (transform.position, mTargetPos, mfPlayerSpeed * dt);
         }
 
@@ -243,13 +243,13 @@ public class BaseEnemy : Player
 	{
 		GameObject obj = null;
 		// A stunned-looking death drops a diamond 10% of the time, otherwise a coin worth double.
-		if (mGraphic != null && mGraphic.GetCurrrentAnimationName () == "shock")
+		if (mGraphic != null && mGraphic.GetCurrentAnimationName () == "shock")
 		{
 			if (UnityEngine.Random.Range (0, 100) < 10)
 				obj = EnemiesManager.instance.CreateItem (transform.position, QuariRix.eObjectType.DIAMOND);
 			else {
 				obj = EnemiesManager.instance.CreateItem (transform.position, QuariRix.eObjectType.COIN);
-				if (obj != null && mGraphic.GetCurrrentAnimationName () == "shock")
+				if (obj != null && mGraphic.GetCurrentAnimationName () == "shock")
 					obj.GetComponent<BaseItem> ().mValue *= 2;
 			}
 		}
@@ -274,7 +274,7 @@ public class BaseEnemy : Player
         }
     }
 
-	protected virtual void SetMovePosToX()
+	protected virtual void SetMovePosToTarget()
 	{
 		if (mTarget != null) 
 		{

@@ -87,7 +87,7 @@ public class CharacterController : MonoBehaviour
 		mSkeletonAnimation.timeScale = 1f;
 	}
 
-	public string GetCurrrentAnimationName()
+	public string GetCurrentAnimationName()
 	{
 		return mSkeletonAnimation != null ? mSkeletonAnimation.AnimationName : string.Empty;
 	}

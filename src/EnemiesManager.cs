@@ -127,8 +127,8 @@ using QuariRix.Config;
 			// A banner that outlives its match (EndGame) spawns nothing.
 			if (!mNeedUpdate)
 				return;
-			int mWaveID = mWaveIDs[mCurWaveIndex];
-			ConfigWaveRecord record = mConfigWave.GetWave(mWaveID);
+			int waveID = mWaveIDs[mCurWaveIndex];
+			ConfigWaveRecord record = mConfigWave.GetWave(waveID);
 			// An unknown wave ID returns with mOnSpawnWave still true, so Update stops advancing
 			// waves from then on.
 			if (record == null)
@@ -179,7 +179,7 @@ using QuariRix.Config;
 			mEnemies.Clear();
 		}
 
-		public bool CheckCollierWithEnemy(Rect rect, GameObject exceptEnemy = null)
+		public bool CheckColliderWithEnemy(Rect rect, GameObject exceptEnemy = null)
 		{
 			foreach(GameObject enemy in mEnemies)
 			{

@@ -45,7 +45,7 @@ using UnityEngine;
 		/// Walks to the ball, clamped so that the collider stays half a width plus 0.1 inside the
 		/// limit box.
 		/// </summary>
-		protected override void SetMovePosToX()
+		protected override void SetMovePosToTarget()
 		{
 			mTargetPos = mBall.transform.position;
 			if (mTargetPos.x < mLimitBox.min.x + mCollider.bounds.size.x / 2 + 0.1f)

@@ -95,8 +95,8 @@ public class LeagueManager : Singleton<LeagueManager>
     {
         LeagueInfo leagueInfo = mLeagueInfos[(int)mCurrentLeague];
         // One wave layout is picked at random from those the league defines.
-        int[] mWaves = leagueInfo.mMatchWaves[UnityEngine.Random.Range(0, leagueInfo.mMatchWaves.Length)];
-        SingletonMono<EnemiesManager>.instance.InitMatch(mWaves);
+        int[] waves = leagueInfo.mMatchWaves[UnityEngine.Random.Range(0, leagueInfo.mMatchWaves.Length)];
+        SingletonMono<EnemiesManager>.instance.InitMatch(waves);
     }
 
 }

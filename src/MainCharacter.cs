@@ -16,8 +16,8 @@ using UnityEngine.UI;
         GameObject mFakeLayer;
         private Vector3 mArrowMinScale = new Vector3(0.2f, 0.2f, 1.0f);
         private Vector3 mArrowMaxScale = new Vector3(0.8f, 0.8f, 1.0f);
-        private float mArrowMinApha = 0.2f;
-        private float mArrowMaxApha = 0.5f;
+        private float mArrowMinAlpha = 0.2f;
+        private float mArrowMaxAlpha = 0.5f;
         private Vector2 mKickDirection = Vector2.one;
         Slider mMCHPBar;
 
@@ -175,7 +175,7 @@ using UnityEngine.UI;
             // right, up, left, down.
             mDirectionArrowObj.transform.eulerAngles = new Vector3(0, 0, (int)mPlayerDirection * 90);
             mDirectionArrowObj.transform.localScale = mArrowMinScale;
-            mDirectionArrowObj.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, mArrowMinApha);
+            mDirectionArrowObj.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, mArrowMinAlpha);
 
             mKickDirection.x = Mathf.Cos(((int)mPlayerDirection) * 90 * Mathf.Deg2Rad);
             mKickDirection.y = Mathf.Sin(((int)mPlayerDirection) * 90 * Mathf.Deg2Rad);
@@ -185,7 +185,7 @@ using UnityEngine.UI;
 		private void OnKick(float kickFactor)
 		{
 			mDirectionArrowObj.transform.localScale = this.mArrowMinScale + (this.mArrowMaxScale - this.mArrowMinScale) * kickFactor;
-			mDirectionArrowObj.GetComponent<SpriteRenderer> ().color = new Color (1f, 1f, 1f, Utility.Lerp (this.mArrowMinApha, this.mArrowMaxApha, kickFactor));
+			mDirectionArrowObj.GetComponent<SpriteRenderer> ().color = new Color (1f, 1f, 1f, Utility.Lerp (this.mArrowMinAlpha, this.mArrowMaxAlpha, kickFactor));
 			
 			// Vertical and horizontal are read into h and v the other way round; the angle formula
 			// below depends on that.
@@ -195,14 +195,14 @@ using UnityEngine.UI;
 			if (v == 0 && h == 0)
 				return;
 			
-			// Tilts the kick up to half of mfKickAngel off the facing direction, using whichever
+			// Tilts the kick up to half of mfKickAngle off the facing direction, using whichever
 			// joystick axis is side-on to that facing.
-			float kickAngel = (int)mPlayerDirection * 90 + (((int)mPlayerDirection >= 1 && (int)mPlayerDirection <= 2) ? -1 : 1)  * (((int)mPlayerDirection % 2 == 0) ? h : v) * mfKickAngel / 2;
-            mKickDirection.x = Mathf.Cos(kickAngel * Mathf.Deg2Rad);
-            mKickDirection.y = Mathf.Sin(kickAngel * Mathf.Deg2Rad);
+			float kickAngle = (int)mPlayerDirection * 90 + (((int)mPlayerDirection >= 1 && (int)mPlayerDirection <= 2) ? -1 : 1)  * (((int)mPlayerDirection % 2 == 0) ? h : v) * mfKickAngle / 2;
+            mKickDirection.x = Mathf.Cos(kickAngle * Mathf.Deg2Rad);
+            mKickDirection.y = Mathf.Sin(kickAngle * Mathf.Deg2Rad);
 
 
-			mDirectionArrowObj.transform.eulerAngles = new Vector3(0, 0, kickAngel);
+			mDirectionArrowObj.transform.eulerAngles = new Vector3(0, 0, kickAngle);
 		}
 
 		// 'Click' run button (push button)
@@ -229,7 +229,7 @@ using UnityEngine.UI;
             mDirectionArrowObj.SetActive(true);
             mDirectionArrowObj.transform.eulerAngles = new Vector3(0, 0, (int)mPlayerDirection * 90);
             mDirectionArrowObj.transform.localScale = mArrowMinScale;
-            mDirectionArrowObj.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, mArrowMinApha);
+            mDirectionArrowObj.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, mArrowMinAlpha);
 
             mKickDirection.x = Mathf.Cos(((int)mPlayerDirection) * 90 * Mathf.Deg2Rad);
             mKickDirection.y = Mathf.Sin(((int)mPlayerDirection) * 90 * Mathf.Deg2Rad);
@@ -239,7 +239,7 @@ using UnityEngine.UI;
 		private void OnRunInto(float kickFactor)
 		{
             mDirectionArrowObj.transform.localScale = this.mArrowMinScale + (this.mArrowMaxScale - this.mArrowMinScale) * kickFactor;
-            mDirectionArrowObj.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, Utility.Lerp(this.mArrowMinApha, this.mArrowMaxApha, kickFactor));
+            mDirectionArrowObj.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, Utility.Lerp(this.mArrowMinAlpha, this.mArrowMaxAlpha, kickFactor));
 			
             float h = Joystick.instance.Vertical();
             float v = Joystick.instance.Horizontal();
@@ -268,10 +268,10 @@ using UnityEngine.UI;
         {
             Vector3 a = GetComponent<Collider2D>().bounds.size;
 
-            // The test rect starts at the transform position, the same way CheckCollierWithEnemy
+            // The test rect starts at the transform position, the same way CheckColliderWithEnemy
             // builds enemy rects.
             Rect tempPlayerRect = new Rect(new Vector2(transform.position.x, transform.position.y) + moveVec, GetComponent<Collider2D>().bounds.size);
-            if (EnemiesManager.instance.CheckCollierWithEnemy(tempPlayerRect))
+            if (EnemiesManager.instance.CheckColliderWithEnemy(tempPlayerRect))
             {
                 return false;
             }

@@ -38,7 +38,7 @@ public class Player : BaseCharacter
 	const float kHPPerStr = 2f;
 	const float kBaseSpeed = 1.5f;
 	const float kSpeedPerAgi = 0.2f;
-	const float kKickAngelPerDex = 6f;
+	const float kKickAnglePerDex = 6f;
 	const float kDeathDelay = 0.5f;
 
 	public BaseSkill mCurrentSkill;
@@ -56,7 +56,7 @@ public class Player : BaseCharacter
 	protected int mPlayerAgi;
 	protected int mPlayerDex;
 	protected float mfPlayerSpeed;
-	protected float mfKickAngel;
+	protected float mfKickAngle;
 	protected Collider2D mCollider;
 
 	private float mfStunTime;
@@ -86,7 +86,7 @@ public class Player : BaseCharacter
 		mMaxHP = mPlayerStr * kHPPerStr;
 		mCurrentHP = mMaxHP;
 		mfPlayerSpeed = kBaseSpeed + mPlayerAgi * kSpeedPerAgi;
-		mfKickAngel = mPlayerDex * kKickAngelPerDex;
+		mfKickAngle = mPlayerDex * kKickAnglePerDex;
 
 		mCurrentState = ePlayerState.EPS_IDLE;
 		mNextState = ePlayerState.EPS_IDLE;

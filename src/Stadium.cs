@@ -13,7 +13,7 @@ public class Stadium : MonoBehaviour
         // Size comes from the first child sprite scaled by that child's local scale only, not by
         // parent scales.
         float width = mGraphic.sprite.bounds.size.x *mGraphic.transform.localScale.x;
-        float heigh = mGraphic.sprite.bounds.size.y * mGraphic.transform.localScale.y;
+        float height = mGraphic.sprite.bounds.size.y * mGraphic.transform.localScale.y;
 
         PhysicsMaterial2D pm = new PhysicsMaterial2D ();
         pm.friction = 0;
@@ -24,14 +24,14 @@ public class Stadium : MonoBehaviour
         topBorder.transform.SetParent (transform, false);
         // Offset by half the 5-unit thickness so the wall's inner edge lies on the pitch edge;
         // walls are 5 units longer so the corners close.
-        topBorder.transform.position += new Vector3 (0, heigh / 2 + 2.5f, 0);
+        topBorder.transform.position += new Vector3 (0, height / 2 + 2.5f, 0);
         topBorder.GetComponent<BoxCollider2D> ().size = new Vector2 (width + 5, 5);
         topBorder.GetComponent<BoxCollider2D> ().sharedMaterial = pm;
 
         GameObject botBorder = new GameObject ("StadiumBotBorder",typeof(BoxCollider2D));
         botBorder.tag = "Border";
         botBorder.transform.SetParent (transform, false);
-        botBorder.transform.position += new Vector3 (0, -heigh / 2 - 2.5f, 0);
+        botBorder.transform.position += new Vector3 (0, -height / 2 - 2.5f, 0);
         botBorder.GetComponent<BoxCollider2D> ().size = new Vector2 (width + 5, 5);
         botBorder.GetComponent<BoxCollider2D> ().sharedMaterial = pm;
 
@@ -39,14 +39,14 @@ public class Stadium : MonoBehaviour
         leftBorder.tag = "Border";
         leftBorder.transform.SetParent (transform, false);
         leftBorder.transform.position += new Vector3 (- width / 2 - 2.5f, 0, 0);
-        leftBorder.GetComponent<BoxCollider2D> ().size = new Vector2 (5, heigh + 5);
+        leftBorder.GetComponent<BoxCollider2D> ().size = new Vector2 (5, height + 5);
         leftBorder.GetComponent<BoxCollider2D> ().sharedMaterial = pm;
 
         GameObject rightBorder = new GameObject ("StadiumRightBorder",typeof(BoxCollider2D));
         rightBorder.tag = "Border";
         rightBorder.transform.SetParent (transform, false);
         rightBorder.transform.position += new Vector3 (width / 2 + 2.5f, 0, 0);
-        rightBorder.GetComponent<BoxCollider2D> ().size = new Vector2 (5, heigh + 5);
+        rightBorder.GetComponent<BoxCollider2D> ().size = new Vector2 (5, height + 5);
         rightBorder.GetComponent<BoxCollider2D> ().sharedMaterial = pm;
 	}
 

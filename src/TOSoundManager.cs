@@ -53,7 +53,7 @@ public class TOSoundManager : SingletonMono<TOSoundManager>
 
 		
 		levelSoundMusic = Singleton<GameSetting>.instance.mMusic;
-		ControlSoundMuic();
+		ControlSoundMusic();
 		levelSoundSFX = Singleton<GameSetting>.instance.mSound;
 		ControlSFX();
 		
@@ -119,7 +119,7 @@ public class TOSoundManager : SingletonMono<TOSoundManager>
 		{
 			levelSoundMusic = 0;
 		}
-		ControlSoundMuic();
+		ControlSoundMusic();
 		
 	}
 
@@ -133,7 +133,7 @@ public class TOSoundManager : SingletonMono<TOSoundManager>
 		ControlSFX();
 	}
 	
-	public void ControlSoundMuic()
+	public void ControlSoundMusic()
 	{
 		
 		if (levelSoundMusic== 0)
