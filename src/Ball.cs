@@ -127,8 +127,8 @@ public class Ball : BaseCharacter
                 // Squash along the motion: at speed 20 the y scale is 1 - 20 * 0.015 = 0.7; past
                 // about 66 it would go negative.
                 mBallGraphic.transform.parent.localScale = new Vector3(1, 1 - GetVelocity().magnitude * 0.015f, 0);
-                // 57.29578 converts radians to degrees, aligning the squash with the velocity.
-                mBallGraphic.transform.parent.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(GetVelocity().y, GetVelocity().x) * 57.29578f);
+                // Aligns the squash with the velocity.
+                mBallGraphic.transform.parent.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(GetVelocity().y, GetVelocity().x) * Mathf.Rad2Deg);
                 // Spin in degrees per second is speed times 60, e.g. speed 7 gives 420.
                 mRotateVelocity = GetVelocity().magnitude * 60;
             }

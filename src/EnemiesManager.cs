@@ -47,8 +47,8 @@ using QuariRix.Config;
 			mEnemyPrefabs.Add(Resources.Load<GameObject>("Prefabs/Enemy/EnemyKicker"));
 
 			mItemPrefabs = new List<GameObject>();
-			// CreateItem maps an item type to this list by subtracting 7, so coin and diamond must
-			// stay in this order.
+			// CreateItem maps an item type to this list by subtracting COIN, so coin and diamond
+			// must stay in this order.
 			mItemPrefabs.Add(Resources.Load<GameObject>("Prefabs/Coin"));
 			mItemPrefabs.Add(Resources.Load<GameObject>("Prefabs/Diamond"));
 			mConfigWave = GFramework.Singleton<ConfigManager>.instance.configWave;
@@ -200,8 +200,8 @@ using QuariRix.Config;
 			GameObject obj = null;
 			if (type == eObjectType.COIN || type == eObjectType.DIAMOND)
 			{
-				// Relies on COIN and DIAMOND being the enum values 7 and 8.
-				obj = UnityEngine.Object.Instantiate(mItemPrefabs[(int)type - 7]);
+				// Relies on DIAMOND being the enum value after COIN.
+				obj = UnityEngine.Object.Instantiate(mItemPrefabs[(int)type - (int)eObjectType.COIN]);
 			}
 			if (obj)
 			{

@@ -22,7 +22,7 @@ public class TestProfileScene : MonoBehaviour
         {
     		if(SingletonMono<OnlineMgr>.instance.GetCurrentState() == OnlineMgr.OnlineState.RESOLVE_CONFLICT)
     		{
-    			var profileData = Singleton<ProfileMgr>.instance.LoadProfile("onlinesave", false);
+    			var profileData = Singleton<ProfileMgr>.instance.LoadProfile(ProfileMgr.kOnlineProfileName, false);
     			mCloudMoney.text = profileData.mMoney.ToString();            
 
                 mStateConflict = true;

@@ -1,8 +1,8 @@
 namespace QuariRix
 {
 	/// <summary>
-	/// UNKNOWN is an item's "not chosen"; COIN and DIAMOND must stay 7 and 8 (EnemiesManager.CreateItem
-	/// subtracts 7 to index its item prefabs).
+	/// UNKNOWN is an item's "not chosen"; DIAMOND must stay the value after COIN (EnemiesManager.CreateItem
+	/// subtracts COIN to index its item prefabs).
 	/// </summary>
 	public enum eObjectType
 	{
