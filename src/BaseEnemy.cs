@@ -61,7 +61,7 @@ public class BaseEnemy : Player
 	protected virtual bool CanAttack()
 	{
 		// mAttackRate is a percent: 30 attacks on about 30 of 100 checks.
-		return Random.Range(0, 100) < mAttackRate ? true : false;
+		return Random.Range(0, 100) < mAttackRate;
 	}
 
 	protected virtual bool IsCloseToTarget(float length = 0.02f)
@@ -249,7 +249,7 @@ public class BaseEnemy : Player
 				obj = EnemiesManager.instance.CreateItem (transform.position, QuariRix.eObjectType.DIAMOND);
 			else {
 				obj = EnemiesManager.instance.CreateItem (transform.position, QuariRix.eObjectType.COIN);
-				if (obj != null && mGraphic.GetCurrentAnimationName () == "shock")
+				if (obj != null)
 					obj.GetComponent<BaseItem> ().mValue *= 2;
 			}
 		}
@@ -297,7 +297,7 @@ public class BaseEnemy : Player
 	protected void SetMovePosToRandom(float minRadius, float maxRadius)
 	{
 		// An empty or inverted radius range leaves the target unchanged.
-		if (minRadius >= maxRadius || minRadius >= maxRadius)
+		if (minRadius >= maxRadius)
 			return;
 
 		Vector3 v = Random.insideUnitCircle;

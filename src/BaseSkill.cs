@@ -92,7 +92,7 @@ public class BaseSkill{
             // Vector3.zero counts as no enemy, so an enemy standing exactly at the origin is
             // treated as absent.
             if (closestEnemyPos != Vector3.zero) {
-                this.mLastArrowDir =  GFramework.SingletonMono<EnemiesManager>.instance.GetClosestEnemyPosition(mOwner.transform.position)-mOwner.transform.position;
+                this.mLastArrowDir = closestEnemyPos - mOwner.transform.position;
                 this.mLastArrowDir.z = 0;
                 mLastArrowDir.Normalize();
 

@@ -185,10 +185,9 @@ using QuariRix.Config;
 			{
 				if (enemy == exceptEnemy)
 					continue;
-				Rect enemyRect = new Rect();
 				// The rect starts at the enemy position, not its bounds corner, and is compared
 				// against the given rect as-is.
-				enemyRect = new Rect(new Vector2(enemy.transform.position.x, enemy.transform.position.y), enemy.GetComponent<Collider2D>().bounds.size);
+				Rect enemyRect = new Rect(new Vector2(enemy.transform.position.x, enemy.transform.position.y), enemy.GetComponent<Collider2D>().bounds.size);
 				if (rect.Overlaps(enemyRect))
 					return true;
 			}

@@ -33,7 +33,6 @@ public class GiftPlane : MonoBehaviour {
 	void Update()
 	{
 		foreach( Touch touch in Input.touches ) {
-			int id = touch.fingerId;
 			if( touch.phase != TouchPhase.Began ) continue;
 			Vector3 pos = Camera.main.ScreenToWorldPoint(touch.position);
 			Vector2 pos2d = new Vector2(pos.x, pos.y);

@@ -118,8 +118,7 @@ using UnityEngine.UI;
 
 		protected override void OnPlayerChangeState()
 		{
-			ePlayerState nextState = mNextState;
-			switch(nextState)
+			switch(mNextState)
 			{
 				case ePlayerState.EPS_STUNNED:
 					// A stun during kick or charge aiming hides the aiming arrow.
@@ -210,7 +209,7 @@ using UnityEngine.UI;
 		{
             SetPlayerNextState(ePlayerState.EPS_IDLE);
             mDirectionArrowObj.SetActive(false);
-            SetChargeForce((Vector3)mKickDirection, mfMinKickForce + (mfMaxKickForce - mfMinKickForce) * kickFactor);
+            SetChargeForce(mKickDirection, mfMinKickForce + (mfMaxKickForce - mfMinKickForce) * kickFactor);
 			
 		}
 
@@ -266,8 +265,6 @@ using UnityEngine.UI;
 		}
         bool MCCanMove(Vector2 moveVec)
         {
-            Vector3 a = GetComponent<Collider2D>().bounds.size;
-
             // The test rect starts at the transform position, the same way CheckColliderWithEnemy
             // builds enemy rects.
             Rect tempPlayerRect = new Rect(new Vector2(transform.position.x, transform.position.y) + moveVec, GetComponent<Collider2D>().bounds.size);

@@ -21,8 +21,7 @@ public class SkillManager : GFramework.Singleton<SkillManager>
     /// Always returns null whatever the arguments.
     /// </summary>
     public BaseSkill GetSkill(eSkillType skillName,Player owner = null,UISkillButton btn= null){
-        BaseSkill skill = null;
-        return skill;
+        return null;
     }
 
     /// <summary>

@@ -78,35 +78,30 @@ public class SocialFacebook : SocialBase
         mBusy = false;
         if (result == null)
         {
-            string logMessage1 = "Null Response";
-            Debug.Log(logMessage1);
+            Debug.Log("Null Response");
             return;
         }
 
         if (!String.IsNullOrEmpty(result.Error))
         {
-            string logMessage2 = "Error Response:" + result.Error;
-            Debug.Log(logMessage2);
+            Debug.Log("Error Response:" + result.Error);
         }
         else if (result.Cancelled)
         {
-            string logMessage3 = "Cancelled Response:" + (!String.IsNullOrEmpty(result.RawResult) ? result.RawResult : "null");
-            Debug.Log(logMessage3);
+            Debug.Log("Cancelled Response:" + (!String.IsNullOrEmpty(result.RawResult) ? result.RawResult : "null"));
         }
         else if (!String.IsNullOrEmpty(result.RawResult))
         {
-            string logMessage4 = "Success Response:" + result.RawResult;
             if (!mLogined && AccessToken.CurrentAccessToken != null)
             {
                 mLogined = true;
                 SaveToken();
             }
-            Debug.Log(logMessage4);
+            Debug.Log("Success Response:" + result.RawResult);
         }
         else
         {
-            string logMessage5 = "Empty Response";
-            Debug.Log(logMessage5);
+            Debug.Log("Empty Response");
         }
 
     }

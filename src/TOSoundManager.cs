@@ -162,7 +162,7 @@ public class TOSoundManager : SingletonMono<TOSoundManager>
 			SetVolume100Music();
 		}
 		
-		Singleton<GameSetting>.instance.mMusic = (int)levelSoundMusic;
+		Singleton<GameSetting>.instance.mMusic = levelSoundMusic;
 		Singleton<GameSetting>.instance.Save();
 		
 		
@@ -197,7 +197,7 @@ public class TOSoundManager : SingletonMono<TOSoundManager>
 		}
 		
 		
-		Singleton<GameSetting>.instance.mSound=(int)levelSoundSFX;
+		Singleton<GameSetting>.instance.mSound=levelSoundSFX;
 		Singleton<GameSetting>.instance.Save();
 		
 	}

@@ -19,10 +19,9 @@ namespace RalraLia.Ads
 
 		public AdsManager()
 		{
-            List<LISTADS> temp = new List<LISTADS> ();
-            temp.Add (LISTADS.UNITYADS);
-            temp.Add (LISTADS.COLONYADS);
-            mListAds = temp;
+            mListAds = new List<LISTADS> ();
+            mListAds.Add (LISTADS.UNITYADS);
+            mListAds.Add (LISTADS.COLONYADS);
 
 			mListAvailableAds = new List<AdsProvider>();
 		}
