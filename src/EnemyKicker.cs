@@ -25,7 +25,7 @@ using UnityEngine;
 			Vector3 diffPos = mTarget.transform.position - mBall.transform.position;
 			diffPos.z = 0;
 			// Chases only a free, almost still ball that is at least one unit from the target.
-			return mBall != null && mBall.Holder == null && mBall.GetVelocity().magnitude < 0.5f && diffPos.sqrMagnitude >= 1;
+			return mBall.Holder == null && mBall.GetVelocity().magnitude < 0.5f && diffPos.sqrMagnitude >= 1;
 		}
 
 		protected override bool CanAttack()
